@@ -1,0 +1,10 @@
+namespace brideVo.BaseClassesNStructs
+{
+    /// <summary>
+    /// A message category's settings, loaded by the engine
+    /// </summary>
+    public class MessageCategoryInfo
+    {
+        public int SMSVenderId { get; set; }
+    }
+}
