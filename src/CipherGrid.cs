@@ -182,7 +182,7 @@ namespace brideVo.Messages
                     int minutes = Convert.ToInt32(hrsAndMinutes[1]);
                     if (minutes != 0)
                     {
-                        validityHrsMinutes += " ";
+                        validityHrsMinutes += hrs != 0 ? " " : string.Empty;
                         validityHrsMinutes += minutes == 1 ? "1 min" : minutes + " mins";
                     }
                     alertMsg = alertMsg.Replace("%%=VALIDITY=%%", validityHrsMinutes);
