@@ -78,10 +78,9 @@ namespace brideVo.Messages
                 string[] codeList = message[posCipherCode].Trim().Split(',');
                 Dictionary<string, string> codeDict = new Dictionary<string, string>();
 
-                int j=65;
                 for (int i=0;i< codeList.Length;i++)
                 {
-                    codeDict.Add(Convert.ToChar(j + i).ToString(), codeList[i]);
+                    codeDict.Add(Convert.ToChar('A' + i).ToString(), codeList[i]);
                 }
                 #endregion
                 #region Set Subject
